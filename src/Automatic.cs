@@ -1,0 +1,6 @@
+/// <summary>
+/// Behaviour comes entirely from RangedWeapon.
+/// </summary>
+public class Automatic : RangedWeapon
+{
+}

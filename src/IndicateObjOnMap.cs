@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class IndicateObjOnMap : MonoBehaviour {
+
+    public MiniMapMark Mark { get { return mark; } }
+    MiniMapMark mark;
+
+    // Use this for initialization
+    void OnEnable () {
+        SetMarks();
+    }
+
+    void OnDisable()
+    {
+        mark.target = null;
+    }
+
+    void OnDestroy()
+    {
+        mark.target = null;
+    }
+
+    void SetMarks()
+    {
+        // Marks are pooled: the first one without a target is claimed; if none is free, mark stays
+        // null.
+        var mapPoints = FindObjectsOfType<MiniMapMark>();
+        foreach (var point in mapPoints)
+        {
+            if(point.target == null)
+            {
+                point.target = transform;
+                mark = point;
+                return;
+            }
+        }
+    }
+	
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Uses MeeleeWeapon behaviour unchanged.
+/// </summary>
+public class Knife : MeeleeWeapon
+{
+}

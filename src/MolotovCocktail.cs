@@ -1,0 +1,6 @@
+/// <summary>
+/// Uses ThrowingWeapon behaviour unchanged.
+/// </summary>
+public class MolotovCocktail : ThrowingWeapon
+{
+}

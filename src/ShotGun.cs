@@ -1,0 +1,6 @@
+/// <summary>
+/// Uses RangedWeapon behaviour unchanged.
+/// </summary>
+public class ShotGun : RangedWeapon
+{
+}
