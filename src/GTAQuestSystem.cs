@@ -47,6 +47,13 @@ public class GTAQuestSystem : MonoBehaviour
         inst = this;
         questTimeStamp = Time.time;
         questIsReady = false;
+        OnQuestAvaibaile -= OfferQuest;
+        OnQuestAvaibaile += OfferQuest;
+    }
+
+    static void OfferQuest()
+    {
+        GTADialogWindow.Show(curQuestName, curQuestDescr, curGoldAd, curXPAd, AcceptQuest, DeclineQuest);
     }
 	
     void Update()

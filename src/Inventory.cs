@@ -154,11 +154,10 @@ public class Inventory : MonoBehaviour {
 			else 
 				return CharParameters.instGood.InventarRPG==1;
 		case Weapon.WeaponID.molotov:
-			// Molotov ownership uses the ammo count, so it only passes when exactly one is held.
 			if (SelectCharacter.Instance.CurrentCharacter == "evil")
-			return CharParameters.instEvil.InventarMolotov==1;
+			return CharParameters.instEvil.InventarMolotov>0;
 			else 
-				return CharParameters.instGood.InventarMolotov==1;
+				return CharParameters.instGood.InventarMolotov>0;
 		default:
 			return false;
 		}
