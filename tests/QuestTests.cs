@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class QuestTests : World
@@ -15,7 +16,7 @@ public class QuestTests : World
         system.gameObject.SetActive(true);
 
         Host.Run(11.9f);
-        Assert.Equal(string.Empty, GTAQuestSystem.curQuestName);
+        Assert.Null(Object.FindObjectOfType<GTADialogWindow>());
         Host.Run(0.2f);
         Assert.Equal("Find the bottles", GTAQuestSystem.curQuestName);
 
@@ -44,5 +45,15 @@ public class QuestTests : World
         Host.Step();
         Assert.NotNull(Object.FindObjectOfType<BaseQuest>());
         Assert.Null(Object.FindObjectOfType<GTADialogWindow>());
+    }
+
+    [Fact]
+    public void OfferOpensOneDialogAfterTheGameSceneLoadsAgain()
+    {
+        SceneManager.LoadScene("Game");
+        Host.Step();
+        SceneManager.LoadScene("Game");
+        Host.Run(12.2f);
+        Assert.Single(Object.FindObjectsOfType<GTADialogWindow>());
     }
 }
