@@ -32,7 +32,7 @@ public class CharLife : MonoBehaviour,IFire
     }
 
 	void Start () {
-	
+		RenewFireResistance();
 	}
 	
 	void Update () {

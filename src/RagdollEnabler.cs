@@ -3,6 +3,9 @@ using UnityEngine;
 public class RagdollEnabler : MonoBehaviour {
 	public void ActivateRagdoll () {
 		foreach (Rigidbody body in GetComponentsInChildren<Rigidbody>()) {
+			// The character's own body on its root is not a bone: its collider stays off.
+			if (body.transform == transform.root)
+				continue;
 			body.isKinematic = false;
 			Collider c = body.GetComponent<Collider>();
 			if (c)
