@@ -36,8 +36,8 @@ public class ThrowingWeapon : Weapon
         audioSource.Play();
         Vector3 spawnPos = transform.position;
         GameObject grenade = (GameObject)Instantiate(itemPrefab, spawnPos+ transform.root.forward * 0.3f, new Quaternion());
-        // missileDirection is read in the owner's frame: x right, y up, z forward.
-        grenade.GetComponent<Rigidbody>().velocity = (missileDirection.x * transform.root.right + missileDirection.y * transform.root.up + missileDirection.z * transform.root.forward) * missileVelocityMagnitude;
+        // missileDirection is read in the owner's frame: x forward, y up, z right.
+        grenade.GetComponent<Rigidbody>().velocity = (missileDirection.x * transform.root.forward + missileDirection.y * transform.root.up + missileDirection.z * transform.root.right) * missileVelocityMagnitude;
     }
 
     public override void StartAttack(float strength)

@@ -143,7 +143,7 @@ public class CombatTests : World
         owner.transform.rotation = Quaternion.Euler(0, 90, 0);
         var molotov = Held<MolotovCocktail>(owner);
         molotov.WeaponAmmo = 1;
-        molotov.missileDirection = new Vector3(0, 1, 2);
+        molotov.missileDirection = new Vector3(2, 1, 0);
         molotov.missileVelocityMagnitude = 2;
         var bottle = Host.Prefab("Bottle").AddComponent<MolotovBottle>();
         bottle.gameObject.AddComponent<BoxCollider>();
