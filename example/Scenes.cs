@@ -31,19 +31,27 @@ public static class Scenes
 
     public static void Game()
     {
-        Ground();
-        MainCamera();
-        Menus();
-        Hero("good", Vector3.zero);
+        Street();
         Hero("evil", Vector3.zero);
         var quests = Off("GTAQuestSystem");
         quests.AddComponent<GTAQuestSystem>().quests = new[] { FindItemQuest(new Vector3(0, 0, 5)) };
         quests.AddComponent<JobsGenerator>();
         quests.SetActive(true);
         Car(new Vector3(0, 0, 14));
+    }
+
+    /// <summary>The ground, the main camera, the menus and achievements, the good hero and the car enter button.</summary>
+    public static GameObject Street()
+    {
+        Ground();
+        MainCamera();
+        Menus();
+        new GameObject("Dostizhenia").AddComponent<Dostizhenia>();
+        var hero = Hero("good", Vector3.zero);
         var enter = new GameObject("EnterCarButton");
         enter.AddComponent<Button>();
         enter.AddComponent<CarEnterBtn>();
+        return hero;
     }
 
     public static GameObject Ground()
