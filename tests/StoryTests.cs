@@ -1,6 +1,5 @@
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityStandardAssets.Characters.ThirdPerson;
 using Xunit;
@@ -17,10 +16,9 @@ public class StoryTests : World, System.IDisposable
         GTAQuestSystem.OnQuestCompleted += Done;
     }
 
-    // Every job here must run cleanly; the quest tests expect no offered quest's name left.
+    // Every job here must run cleanly.
     public void Dispose()
     {
-        GTAQuestSystem.curQuestName = string.Empty;
         Assert.Empty(Host.Exceptions);
     }
 
@@ -253,7 +251,6 @@ public class StoryTests : World, System.IDisposable
         var cinema = Scenes.Off("Cinema");
         cinema.transform.position = new Vector3(0, 0, 4);
         var trigger = cinema.AddComponent<CinimaTrigger>();
-        trigger.OnShowCinima = new UnityEvent();
         Trigger(trigger);
         cinema.SetActive(true);
         Job<CinimaJob>(Vector3.zero, out var quest);

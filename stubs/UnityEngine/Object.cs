@@ -146,6 +146,10 @@ namespace UnityEngine
                     if (req != null && GetComponentOfType(req) == null) AddComponent(req);
             var c = (Component)Activator.CreateInstance(type, true);
             if (c is Transform t) { ReplaceTransform(t); return t; }
+            // As the engine's serializer does, a new component's event fields hold an event.
+            foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null)
+                    f.SetValue(c, Activator.CreateInstance(f.FieldType));
             Attach(c);
             if (m_InScene) Host.ComponentAdded(c);
             return c;
