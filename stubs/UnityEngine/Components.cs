@@ -85,9 +85,8 @@ namespace UnityEngine
         public bool applyRootMotion;
         public Vector3 deltaPosition;
         public Quaternion deltaRotation = Quaternion.identity;
-        readonly HashSet<string> m_Triggers = new HashSet<string>();
-        public void SetTrigger(string name) { m_Triggers.Add(name); }
-        public bool GetBool(string name) { return m_Triggers.Contains(name); }
+        // No animation plays here, so a trigger starts nothing.
+        public void SetTrigger(string name) { }
     }
 
     public class AudioClip : Object

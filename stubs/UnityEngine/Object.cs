@@ -270,14 +270,12 @@ namespace UnityEngine
             foreach (var c in Host.s_Coroutines) if (c.m_Owner == (object)this && c.m_Root == routine) c.m_Done = true;
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_Done = true; }
-        public void StopAllCoroutines() { Host.StopRoutines(this); }
 
         public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1); }
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Host.s_Invokes.Add(new Host.Invocation { m_Owner = this, m_Method = methodName, m_Time = Time.time + time, m_Rate = repeatRate });
         }
-        public void CancelInvoke() { Host.s_Invokes.RemoveAll(i => i.m_Owner == (object)this); }
 
         public static void print(object message) { Debug.Log(message); }
     }

@@ -94,18 +94,12 @@ namespace UnityEngine
     public struct ContactPoint
     {
         public Vector3 point;
-        public Collider thisCollider;
         public Collider otherCollider;
     }
 
     public class Collision
     {
-        public Collider collider;
-        public Rigidbody rigidbody;
-        public Vector3 relativeVelocity;
         public ContactPoint[] contacts;
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct RaycastHit
@@ -220,12 +214,8 @@ namespace UnityEngine
             var point = new Vector3((Math.Max(amin.x, bmin.x) + Math.Min(amax.x, bmax.x)) / 2,
                                     (Math.Max(amin.y, bmin.y) + Math.Min(amax.y, bmax.y)) / 2,
                                     (Math.Max(amin.z, bmin.z) + Math.Min(amax.z, bmax.z)) / 2);
-            var collision = new Collision
-            {
-                collider = other, rigidbody = otherBody, relativeVelocity = ov - v,
-                contacts = new[] { new ContactPoint { point = point, thisCollider = self, otherCollider = other } }
-            };
-            Deliver(self, "OnCollisionEnter", collision);
+            var contact = new ContactPoint { point = point, otherCollider = other };
+            Deliver(self, "OnCollisionEnter", new Collision { contacts = new[] { contact } });
         }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius)

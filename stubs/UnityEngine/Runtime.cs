@@ -29,7 +29,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27, Space = 32 }
 
     public static class Input
     {
