@@ -3,7 +3,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class UICinimaMessage : MonoBehaviour {
-	public UnityEvent OnViewCinima = new UnityEvent();
+	public UnityEvent OnViewCinima;
 	public Button viewButton;
 	public Button closeButton;
 
