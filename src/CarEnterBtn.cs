@@ -13,6 +13,8 @@ public class CarEnterBtn : MonoBehaviour {
 	}
 
 	void EnterCar () {
+		if (!car)
+			return;
 		CharParameters.inst.gameObject.SetActive(false);
 		gameObject.SetActive(false);
 		CameraFollowChar.inst.enabled = false;

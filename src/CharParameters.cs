@@ -63,6 +63,11 @@ public class CharParameters : MonoBehaviour {
 		PlayerPrefs.Save();
 	}
 
+	// Saving on destroy keeps what AddBullets gave either hero across a scene change or quitting.
+	void OnDestroy () {
+		ForceToSaveParams();
+	}
+
 	public void AddExp (int exp) {
 		AchievementsManager.AddXP(exp);
 	}

@@ -9,13 +9,13 @@ public class ExplosionDamage : MonoBehaviour {
 	void Awake () {
 		Collider[] list_col=Physics.OverlapSphere(transform.position,explosionRange);
 		foreach (Collider item in list_col) {
-			if(item.transform.root.GetComponent<CarLife>()){
+			if(item.GetComponentInParent<CarLife>()){
 				// Damage falls off with distance: explosionDamage 10 at 2 units gives cars 20 and
 				// characters 5. A collider at the exact centre divides by zero.
-				item.transform.root.GetComponent<CarLife>().SetDamage(explosionDamage*4/Vector3.Distance(item.transform.position,transform.position));
+				item.GetComponentInParent<CarLife>().SetDamage(explosionDamage*4/Vector3.Distance(item.transform.position,transform.position));
 			}
-			if(item.transform.root.GetComponent<CharLife>()){
-				item.transform.root.GetComponent<CharLife>().SetDamage(explosionDamage/Vector3.Distance(item.transform.position,transform.position));
+			if(item.GetComponentInParent<CharLife>()){
+				item.GetComponentInParent<CharLife>().SetDamage(explosionDamage/Vector3.Distance(item.transform.position,transform.position));
 			}
 		}
 	}

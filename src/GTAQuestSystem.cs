@@ -26,6 +26,9 @@ public class GTAQuestSystem : MonoBehaviour
 
     public static void DeclineQuest()
     {
+        inst.curQuest = null;
+        questTimeStamp = Time.time;
+        questIsReady = false;
     }
 
 	public BaseQuest[] quests = null;

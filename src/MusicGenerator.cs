@@ -10,7 +10,6 @@ public class MusicGenerator : MonoBehaviour
 	public AudioMixerGroup no_action;
 
 	private float cur_temp=0;
-	private float target_temp=0;
 	private float speed_change=0.1f;
 
 
@@ -58,8 +57,7 @@ public class MusicGenerator : MonoBehaviour
 			}
 		}
 
-		// The Space key toggles between states; Set only records target_temp, which is not read
-		// here.
+		// The Space key toggles between states; Set chooses one.
 		if(Input.GetKeyDown(KeyCode.Space))
 		{
 			if(cur_temp==0)
@@ -71,7 +69,7 @@ public class MusicGenerator : MonoBehaviour
 
 	public void Set(float temp)
 	{
-		target_temp=temp;
+		cur_temp=temp;
 	}
 	
 }

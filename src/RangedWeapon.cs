@@ -27,10 +27,8 @@ public class RangedWeapon : Weapon
     {
         // Stamina is used even on an empty magazine.
         OnStaminaConsumingMethod();
-        if (weaponAmmo == 0)
+        if (weaponAmmo <= 0)
             return;
-        // Ammo can go below zero if bulletsConsumedPerShot exceeds the remaining count, and then
-        // the zero check no longer stops firing.
         weaponAmmo -= bulletsConsumedPerShot;
         // Stopping first restarts the shot sound on rapid fire.
         audioSource.Stop();
@@ -49,10 +47,10 @@ public class RangedWeapon : Weapon
 
             if (hit.rigidbody != null)
             {
-                // Damage goes to CharLife on the hit object's root, not the collider itself.
-                if (hit.rigidbody.transform.root.GetComponent<CharLife>())
+                // Damage goes to the CharLife of the hit body or its nearest parent that has one.
+                if (hit.rigidbody.GetComponentInParent<CharLife>())
                 {
-                    hit.rigidbody.transform.root.GetComponent<CharLife>().SetDamage(damage, 0.2f);
+                    hit.rigidbody.GetComponentInParent<CharLife>().SetDamage(damage, 0.2f);
                     spot = (Transform)Instantiate(blood, hit.point, new Quaternion());
                     Destroy(spot.gameObject, 0.5f);
                 }

@@ -10,7 +10,7 @@ public class RocketGun : RangedWeapon
     public override void SingleAttack(float strength)
     {
         OnStaminaConsumingMethod();
-        if (weaponAmmo == 0)
+        if (weaponAmmo <= 0)
             return;
         weaponAmmo -= bulletsConsumedPerShot;
 

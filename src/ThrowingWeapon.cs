@@ -28,7 +28,7 @@ public class ThrowingWeapon : Weapon
     public override void SingleAttack(float strength)
     {
         OnStaminaConsumingMethod();
-        if (weaponAmmo == 0)
+        if (weaponAmmo <= 0)
             return;
         weaponAmmo -= bulletsConsumedPerShot;
 
@@ -57,7 +57,7 @@ public class ThrowingWeapon : Weapon
         while (shooting)
         {
             // Unlike the base loop this fires the reload event again on every cycle.
-            if (weaponAmmo == 0 && bulletsConsumedPerShot!=0)
+            if (weaponAmmo <= 0 && bulletsConsumedPerShot!=0)
             {
                 OnReloadMethod();
             }

@@ -72,7 +72,7 @@ public class Weapon : MonoBehaviour {
         while (shooting)
         {
             // Weapons that consume nothing per shot never reload.
-            if (weaponAmmo == 0 && bulletsConsumedPerShot != 0)
+            if (weaponAmmo <= 0 && bulletsConsumedPerShot != 0)
             {
                 // If a reload is already running the loop ends; the caller must start attacking
                 // again.

@@ -20,6 +20,11 @@ public class CityTests : World
         var button = new GameObject("EnterCarButton");
         button.AddComponent<Button>();
         button.AddComponent<CarEnterBtn>();
+        CharParameters.inst.gameObject.SetActive(false);
+        Host.Step();
+        button.GetComponent<Button>().onClick.Invoke();
+        Assert.True(button.activeSelf && CameraFollowChar.inst.enabled);
+        CharParameters.inst.gameObject.SetActive(true);
         Host.Step(); Assert.True(button.activeSelf);
         body.velocity = Vector3.right * 3;
         Host.Step(); Assert.False(button.activeSelf);
@@ -211,6 +216,9 @@ public class CityTests : World
         Input.PressKey(KeyCode.Space);
         Host.Run(21);
         Assert.True(Volume(mixer, "ActionVolume") >= 0 && Volume(mixer, "NoActionVolume") <= -80);
+        music.Set(0);
+        Host.Run(21);
+        Assert.True(Volume(mixer, "NoActionVolume") >= 0 && Volume(mixer, "ActionVolume") <= -80);
     }
 
     [Fact]

@@ -85,6 +85,7 @@ public class CombatTests : World
         pistol.sparks = Host.Prefab("Sparks").transform;
         pistol.shootingFrequency = 0.2f;
         var life = Enemy(new Vector3(-5, 0, 0));
+        life.transform.parent = new GameObject("Quest").transform;
         Wall(7);
         Host.Step();
 
@@ -98,8 +99,10 @@ public class CombatTests : World
         Assert.Equal(0, Count("Blood"));
 
         pistol.fireSpot.rotation = Quaternion.Euler(0, 180, 0);
+        pistol.bulletsConsumedPerShot = 2;
         pistol.SingleAttack(1);
-        Assert.Equal(new[] { 0, 1 }, new[] { Count("Blood"), Count("Sparks") });
+        pistol.SingleAttack(1);
+        Assert.Equal(new[] { 0, 1, -1 }, new[] { Count("Blood"), Count("Sparks"), pistol.WeaponAmmo });
 
         int reloads = 0;
         pistol.OnReloading += () => reloads++;
@@ -123,6 +126,7 @@ public class CombatTests : World
         var car = Scenes.Car(new Vector3(-8.5f, 1, 3)).AddComponent<CarLife>();
         car.explosion = Boom("CarBoom", 1);
         var life = Enemy(new Vector3(-8.5f, 1, -4));
+        car.transform.parent = life.transform.parent = new GameObject("Quest").transform;
 
         gun.SingleAttack(1);
         Assert.Equal(1, Count("Rocket"));
@@ -130,6 +134,9 @@ public class CombatTests : World
         car.life = 16;
         gun.SingleAttack(1);
         Assert.Equal(1, Count("CarBoom"));
+        gun.WeaponAmmo = -1;
+        gun.SingleAttack(1);
+        Assert.Equal(new[] { -1, 2 }, new[] { gun.WeaponAmmo, Count("Rocket") });
         Assert.Empty(Host.Exceptions);
     }
 
@@ -169,6 +176,15 @@ public class CombatTests : World
         Assert.Equal(new[] { 1, 2 }, new[] { life.GetComponentsInChildren<Fire>().Length, Object.FindObjectsOfType<Fire>().Length });
         Host.Run(0.5f);
         Assert.Empty(Object.FindObjectsOfType<Fire>());
+        molotov.WeaponAmmo = -1;
+        molotov.SingleAttack(1);
+        int reloads = 0;
+        molotov.OnReloading += () => reloads++;
+        molotov.itemMesh = new GameObject("Mesh");
+        molotov.StartAttack(1);
+        Host.Step();
+        molotov.StopAttack();
+        Assert.True(reloads == 1 && !GameObject.Find("Bottle(Clone)"));
         Assert.Empty(Host.Exceptions);
     }
 
@@ -180,6 +196,7 @@ public class CombatTests : World
         var player = Scenes.Hero("good", Vector3.right * 9).GetComponent<CharLife>();
         var life = Enemy(Vector3.zero);
         var enemy = life.gameObject;
+        enemy.transform.parent = new GameObject("Quest").transform;
         life.money = Host.Prefab("Money").transform;
         enemy.AddComponent<RagdollEnabler>();
         var bone = Scenes.Child("Bone", enemy);
@@ -238,6 +255,9 @@ public class CombatTests : World
 
         inventory.AddBullets(ID.pistol, 5);
         Assert.Equal(new[] { 5, 5 }, new[] { good.InventarPatronsPistol, evil.InventarPatronsPistol });
+        Object.Destroy(good.gameObject);
+        Host.Step();
+        Assert.Equal(5, PlayerPrefs.GetInt("goodInventarPatronsPistol"));
         evil.InventarPatronsPistol = 4;
         Assert.Equal(new[] { 4, 2, 0 }, new[] { inventory.TakeBullets(ID.pistol, 9), inventory.TakeBullets(ID.molotov, 2), inventory.TakeBullets(ID.knife, 9) });
         inventory.gameObject.AddComponent<AIChar>();

@@ -33,9 +33,11 @@ public class QuestTests : World
     }
 
     [Fact]
-    public void OfferOpensDialogWithQuestValuesAndAcceptStartsIt()
+    public void OfferOpensDialogWithQuestValuesComesAgainAfterDeclineAndAcceptStartsIt()
     {
         Scenes.Game();
+        Host.Run(12.1f);
+        Object.FindObjectOfType<GTADialogWindow>().discardButton.onClick.Invoke();
         Host.Run(12.1f);
         var dialog = Object.FindObjectOfType<GTADialogWindow>();
         Assert.Equal(new[] { "Find the bottles", GTAQuestSystem.curQuestDescr, "50", "100" },
