@@ -75,14 +75,15 @@ public class CharLife : MonoBehaviour,IFire
             
         }
 
+        bool wasAlive = this.lifes > 0;
         this.lifes -= v;
 
         if (this.GetComponent<AIChar>())
         {
             this.GetComponent<AIChar>().FigthingOn();
         }
-        // Death handling runs on every hit once lifes is at or below zero, not only the first.
-        if (this.lifes <= 0) {
+        // Death handling runs once, on the hit that brings lifes to zero or below.
+        if (wasAlive && this.lifes <= 0) {
             this.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>().SetIsStandable(false);
 
             bool is_player = false;
@@ -118,11 +119,13 @@ public class CharLife : MonoBehaviour,IFire
             }
             if (is_player) {
                 GameMenu.Instance.OnEnd (false, 0, 0, -1);
-                // A new handler is added on each player death, so replays restore health from
-                // every earlier subscription too.
-                GameMenu.Instance.OnReplaySuccess += delegate {
+                // The handler removes itself, so each death restores health on one replay.
+                System.Action restore = null;
+                restore = delegate {
                     lifes = CharParameters.inst.Max_health * 100;
+                    GameMenu.Instance.OnReplaySuccess -= restore;
                 };
+                GameMenu.Instance.OnReplaySuccess += restore;
             } else {
                 // Corpse stays 10 seconds; loot spawns slightly above it.
                 Destroy (gameObject, 10);

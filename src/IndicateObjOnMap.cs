@@ -10,13 +10,18 @@ public class IndicateObjOnMap : MonoBehaviour {
         SetMarks();
     }
 
+    // The mark is freed on disable and forgotten, so a later destroy cannot free a mark that
+    // another object has claimed since.
     void OnDisable()
     {
+        if (mark == null) return;
         mark.target = null;
+        mark = null;
     }
 
     void OnDestroy()
     {
+        if (mark == null) return;
         mark.target = null;
     }
 

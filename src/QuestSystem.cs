@@ -76,10 +76,11 @@ public partial class QuestSystem : MonoBehaviour {
 	
 	void Work()
 	{
-		// Reached only when the saved progress is already end_progress at Start.
+		// Reached only when the saved progress is already end_progress at Start: the final
+		// cutscene plays again.
 		if(progress == end_progress)
 		{
-			Instantiate (catScene[2]);
+			Instantiate (catScene[catScene.Length-1]);
 			return;
 		}
 		if(progress == 0)

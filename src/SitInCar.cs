@@ -13,15 +13,15 @@ public class SitInCar : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         // While the player drives the car to deliver, the marker points at the drop-off; otherwise
-        // it points back to this object.
-        if (GetComponent<IndicateObjOnMap>() && Camera.main.transform.root.GetComponent<RCC_Camera>()
+        // it points back to this object. Without an indicator or a free mark there is no marker.
+        if (GetComponent<IndicateObjOnMap>() && GetComponent<IndicateObjOnMap>().Mark && Camera.main.transform.root.GetComponent<RCC_Camera>()
             && Camera.main.transform.root.GetComponent<RCC_Camera>().enabled
             && Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar != null
             && Camera.main.transform.root.GetComponent<RCC_Camera>().playerCar.Equals(carToDeliver))
         {
             GetComponent<IndicateObjOnMap>().Mark.target = nextPoint;
         }
-        else
+        else if (GetComponent<IndicateObjOnMap>() && GetComponent<IndicateObjOnMap>().Mark)
         {
             GetComponent<IndicateObjOnMap>().Mark.target = transform;
         }

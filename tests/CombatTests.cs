@@ -124,6 +124,7 @@ public class CombatTests : World
         Host.Step();
         Wall(-9);
         var car = Scenes.Car(new Vector3(-8.5f, 1, 3)).AddComponent<CarLife>();
+        Scenes.Child("Door", car.gameObject).AddComponent<BoxCollider>().transform.localPosition = Vector3.zero;
         car.explosion = Boom("CarBoom", 1);
         var life = Enemy(new Vector3(-8.5f, 1, -4));
         car.transform.parent = life.transform.parent = new GameObject("Quest").transform;

@@ -180,6 +180,11 @@ public class MenuTests : World
         car.SetActive(false);
         Assert.Null(free.target);
         Assert.Same(hud.transform, taken.target);
+        var other = new GameObject("Other").AddComponent<IndicateObjOnMap>();
+        Object.Destroy(car);
+        Object.Destroy(new GameObject("Unmarked").AddComponent<IndicateObjOnMap>().gameObject);
+        Host.Step();
+        Assert.Same(other.transform, free.target);
         Assert.Empty(Host.Exceptions);
     }
 

@@ -165,6 +165,7 @@ public class StoryTests : World, System.IDisposable
         var attacker = Object.FindObjectOfType<AIChar>();
         Assert.Equal(hero.transform, attacker.target);
         attacker.GetComponent<CharLife>().SetDamage(10);
+        attacker.GetComponent<CharLife>().SetDamage(10);
         Host.Step();
         Assert.True(result);
         Assert.Equal(new[] { 100, 1 }, new[] { AchievementsManager.CurrentXP, Dostizhenia.inst.KilledPeople });
@@ -213,14 +214,17 @@ public class StoryTests : World, System.IDisposable
         return result;
     }
 
-    [Fact]
-    public void DeliveredCarMarksTheDropOffAndCompletes()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void DeliveredCarMarksTheDropOffAndCompletes(bool indicated)
     {
         Scenes.Street();
         var mark = new GameObject("Mark").AddComponent<MiniMapMark>();
         var deliver = Job<SitInCar>(new Vector3(0, 0, -2), out var quest);
-        foreach (var type in new[] { typeof(Rigidbody), typeof(BoxCollider), typeof(RCC_CarControllerV3), typeof(IndicateObjOnMap) })
+        foreach (var type in new[] { typeof(Rigidbody), typeof(BoxCollider), typeof(RCC_CarControllerV3) })
             deliver.gameObject.AddComponent(type);
+        if (indicated) deliver.gameObject.AddComponent<IndicateObjOnMap>();
         deliver.GetComponent<BoxCollider>().center = Vector3.up / 2;
         deliver.carToDeliver = deliver.transform;
         deliver.nextPoint = Host.Prefab("DropOff").transform;
@@ -229,10 +233,10 @@ public class StoryTests : World, System.IDisposable
         Accept(quest);
         var live = Object.FindObjectOfType<SitInCar>();
         Host.Step();
-        Assert.Equal(live.transform, mark.target);
+        Assert.Equal(indicated ? live.transform : null, mark.target);
         GetIn();
         Host.Step();
-        Assert.Equal(live.nextPoint, mark.target);
+        Assert.Equal(indicated ? live.nextPoint : null, mark.target);
         live.GetComponent<Rigidbody>().velocity = Vector3.forward * 10;
         Host.Run(2.6f);
         Assert.Null(result);

@@ -248,14 +248,14 @@ namespace Multiplayer
 		public int GetCurrentPositionRealPlayer ()
 		{
 	
-			// Returns the highest index whose score is at or below the real score, or 98 if none
-			// is. Assumes currentUsers holds countTopPlayers entries.
+			// Returns the highest index whose score is at or below the real score, or 0, the
+			// bottom, if none is. Assumes currentUsers holds countTopPlayers entries.
 			for (int i = countTopPlayers - 1; i >= 0; i--) {
 				if (currentUsers [i].score <=  ScoreRealUser) {
 					return i;
 				}
 			}
-			return countTopPlayers - 2;
+			return 0;
 		}
 
 		public void ResetTop (Period typePeriod = Period.DAY)
