@@ -22,7 +22,7 @@ public class MolotovBottle : MonoBehaviour
 
     private void OnCollisionEnter(Collision other)
     {
-        Instantiate(firePrefab,transform.position,new Quaternion());
+        Instantiate(firePrefab,transform.position,Quaternion.identity);
         SoundPlayer.Instance.Play(bottleBrakeSound);
         Destroy(gameObject);
  
