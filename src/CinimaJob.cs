@@ -9,7 +9,7 @@ public class CinimaJob : MonoBehaviour {
 	{
 		foreach (CinimaTrigger cinima in CinimaTrigger.listCinimas)
 		{
-			cinima.OnShowCinima.AddListener(OnShowCinimа);
+			cinima.OnShowCinima.AddListener(OnShowCinima);
 		}
 	}
 
@@ -17,14 +17,14 @@ public class CinimaJob : MonoBehaviour {
 	{
 		foreach (CinimaTrigger cinima in CinimaTrigger.listCinimas)
 		{
-			cinima.OnShowCinima.RemoveListener(OnShowCinimа);
+			cinima.OnShowCinima.RemoveListener(OnShowCinima);
 		}
 	}
 
 	/// <summary>
 	/// Completes the quest on this object, otherwise the one on a parent; having neither throws.
 	/// </summary>
-	void OnShowCinimа()
+	void OnShowCinima()
 	{
 		if (GetComponent<BaseQuest>())
 		{
