@@ -55,7 +55,7 @@ public class BaseQuest : MonoBehaviour
             {
                 // The comic is stretched to fill the user panel: zero offsets make it match the
                 // parent's rect.
-                var endingComix_inst = Instantiate(endingComix) as Transform;
+                var endingComix_inst = Instantiate(endingComix);
                 endingComix_inst.SetParent(GameMenu.Instance.userPanel.transform);
 				endingComix_inst.GetComponent<RectTransform>().localScale = Vector3.one;
                 var rect = endingComix_inst.GetComponent<RectTransform>();

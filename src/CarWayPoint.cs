@@ -9,7 +9,7 @@ public class CarWayPoint : MonoBehaviour {
 	public List<CarWayPoint> list_otm = new List<CarWayPoint>();
 	[ContextMenu("Clone")]
 	void CloneWaypoint () {
-		CarWayPoint g=(CarWayPoint)Instantiate (this, transform.position, transform.rotation);
+		CarWayPoint g=Instantiate (this, transform.position, transform.rotation);
 		g.list_otm.Clear ();
 		list_otm.Add (g);
 		g.transform.SetParent (transform.parent);

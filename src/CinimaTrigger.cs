@@ -43,8 +43,7 @@ public class CinimaTrigger : MonoBehaviour {
 				// will not fire.
 				if (!m_UICinimaMessage)
 				{
-					UICinimaMessage temp = (UICinimaMessage)Resources.Load<UICinimaMessage>(goNameMessage);
-					m_UICinimaMessage = (UICinimaMessage)Instantiate(temp);
+					m_UICinimaMessage = Instantiate(Resources.Load<UICinimaMessage>(goNameMessage));
 					m_UICinimaMessage.gameObject.SetActive(true);
 					m_UICinimaMessage.OnViewCinima.AddListener(OnShowCinimaFromMessage);
 

@@ -35,7 +35,7 @@ public class Fire : MonoBehaviour
             if (other.gameObject.GetComponent<IFire>().FireResistance <= 0 && other.transform.GetComponentsInChildren<Fire>().Length == 0)
             {
                 // Copies this object, including its elapsed lifetime.
-                GameObject fire = (GameObject)Instantiate(gameObject, Vector3.zero, new Quaternion());
+                GameObject fire = Instantiate(gameObject, Vector3.zero, new Quaternion());
                 fire.transform.SetParent(other.gameObject.transform);
                 fire.transform.localPosition = Vector3.zero;
             }

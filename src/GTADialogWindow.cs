@@ -21,7 +21,7 @@ public class GTADialogWindow : MonoBehaviour
     public static GTADialogWindow Show(string title, string descr, int goldAward, int xpAward, AcceptHadler OnAccept = null, DiscardHandler OnDiscard = null)
     {
         var window = Resources.Load<GTADialogWindow>("GTADialogWindow");
-        var win = Instantiate(window) as GTADialogWindow;
+        var win = Instantiate(window);
         UIManager.SetToFront(win.GetComponent<Canvas>());
 		win.transform.localScale = Vector3.one;
         win.transform.SetAsLastSibling();

@@ -81,7 +81,7 @@ public class GTAQuestSystem : MonoBehaviour
     {
         // curQuest holds a prefab until acceptance; here it is replaced by the live instance, so
         // accepting twice would clone the running quest.
-        curQuest = (Instantiate(curQuest.transform.gameObject, Vector3.zero, new Quaternion()) as GameObject).GetComponent<BaseQuest>();
+        curQuest = Instantiate(curQuest.gameObject, Vector3.zero, new Quaternion()).GetComponent<BaseQuest>();
         if (OnQuestStarted != null)
             OnQuestStarted();
     }

@@ -105,14 +105,14 @@ public class Generator : MonoBehaviour {
     
     // Return a newly spawned object. Override to perform additional tasks after the object is instantiated
     protected virtual Transform SpawnNewObject(Vector3 position, Quaternion rotation) {
-        Transform o = (Transform)Instantiate(prefabs[UnityEngine.Random.Range(0, prefabs.Length)], position, rotation);
+        Transform o = Instantiate(prefabs[UnityEngine.Random.Range(0, prefabs.Length)], position, rotation);
         spawnedObjects.Add(o);
         return o;
     }
 
     // Return a newly spawned object. Override to perform additional tasks after the object is instantiated
     protected virtual Transform SpawnNewObject(Transform point) {
-        Transform p = (Transform)Instantiate(prefabs[UnityEngine.Random.Range(0, prefabs.Length)], point.position, point.rotation);
+        Transform p = Instantiate(prefabs[UnityEngine.Random.Range(0, prefabs.Length)], point.position, point.rotation);
         spawnedObjects.Add(p);
         return p;
     }

@@ -150,7 +150,7 @@ public class ManagerSelectCharacter : MonoBehaviour
 			ManagerSelectCharacter.instance = menu;
 		} else {
 			menu = Resources.Load<ManagerSelectCharacter>(Path.Combine(PATH_TO_PREFAB, PREFAB_NAME));
-			instance = (ManagerSelectCharacter)Instantiate(menu);
+			instance = Instantiate(menu);
 		}
 	}
 

@@ -54,7 +54,7 @@ public class Peshehodes : MonoBehaviour {
 					RaycastHit hit;
 					if(!busy){
 						if (Physics.Raycast (item.position, Vector3.down, out hit, 3)) {
-							chars.Add ((Transform)Instantiate (chars_prefs [Random.Range (0, chars_prefs.Length)], hit.point, item.rotation));
+							chars.Add (Instantiate (chars_prefs [Random.Range (0, chars_prefs.Length)], hit.point, item.rotation));
 							// At most one pedestrian per tick, and cleanup waits until the next
 							// tick.
 							return;

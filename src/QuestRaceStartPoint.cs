@@ -28,7 +28,7 @@ public class QuestRaceStartPoint : MonoBehaviour
             finish_point.GetComponent<IndicateObjOnMap>().enabled = true;
             finish_point.GetComponent<Collider>().enabled = true;
 
-            car_t = (Instantiate(enemieCarPref, transform.position, transform.rotation) as Transform);
+            car_t = Instantiate(enemieCarPref, transform.position, transform.rotation);
             // The spawned car is given an AI driver and enabled for control, and its engine is
             // started if it is off.
             RCC_AICarController _aiController = car_t.gameObject.AddComponent<RCC_AICarController>();

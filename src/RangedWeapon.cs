@@ -51,7 +51,7 @@ public class RangedWeapon : Weapon
                 if (hit.rigidbody.GetComponentInParent<CharLife>())
                 {
                     hit.rigidbody.GetComponentInParent<CharLife>().SetDamage(damage, 0.2f);
-                    spot = (Transform)Instantiate(blood, hit.point, new Quaternion());
+                    spot = Instantiate(blood, hit.point, new Quaternion());
                     Destroy(spot.gameObject, 0.5f);
                 }
                 if (hit.rigidbody != null)
@@ -61,7 +61,7 @@ public class RangedWeapon : Weapon
             // Sparks appear only when no blood was spawned, including hits without a rigidbody.
             if (spot == null)
             {
-                spot = (Transform)Instantiate(sparks, hit.point, new Quaternion());
+                spot = Instantiate(sparks, hit.point, new Quaternion());
                 Destroy(spot.gameObject, 0.3f);
             }
         }

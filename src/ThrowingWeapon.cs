@@ -35,7 +35,7 @@ public class ThrowingWeapon : Weapon
         audioSource.Stop();
         audioSource.Play();
         Vector3 spawnPos = transform.position;
-        GameObject grenade = (GameObject)Instantiate(itemPrefab, spawnPos+ transform.root.forward * 0.3f, new Quaternion());
+        GameObject grenade = Instantiate(itemPrefab, spawnPos+ transform.root.forward * 0.3f, new Quaternion());
         // missileDirection is read in the owner's frame: x forward, y up, z right.
         grenade.GetComponent<Rigidbody>().velocity = (missileDirection.x * transform.root.forward + missileDirection.y * transform.root.up + missileDirection.z * transform.root.right) * missileVelocityMagnitude;
     }
