@@ -94,7 +94,6 @@ namespace Multiplayer
 			// The first call computes the list and caches it in a static. Later calls ignore score
 			// and return the cached list and position.
 			if (currentScore == null) {
-				Users.position = 55;
 				currentScore = CalculateTopOnlyScore (score, out Users.position);
 			}
 			position = Users.position;
@@ -179,18 +178,17 @@ namespace Multiplayer
 			List<int> result = new List<int> ();
 			currentPositionRealPlayer = randomizer.Next (lowLimitForRealPlayer, highLimitForRealPlayer + 1);
 			position = currentPositionRealPlayer;
-			double koef1 = score / DistributionFunc (currentPositionRealPlayer);
-			double koef2 = score / DistributionFunc (currentPositionRealPlayer);
+			double factor = score / DistributionFunc (currentPositionRealPlayer);
 			for (int i = 0; i < currentPositionRealPlayer; i++) {
-				result.Add (Math.Max (0, (int)Math.Ceiling (koef2 * DistributionFunc (i))));
+				result.Add (Math.Max (0, (int)Math.Ceiling (factor * DistributionFunc (i))));
 			}
 			for (int i = currentPositionRealPlayer; i < countTopPlayers; i++) {
 				// With score 0 the scale is 0. Places after the player then use the unscaled cubic
 				// counted from 1: f(1) = -7 clamps to 0, then f(2) = 6.
-				if (koef1 == 0) {
+				if (factor == 0) {
 					result.Add (Math.Max (0, (int)Math.Ceiling (DistributionFunc (i - currentPositionRealPlayer + 1))));
 				} else {
-					result.Add (Math.Max (0, (int)Math.Ceiling (koef1 * DistributionFunc (i))));
+					result.Add (Math.Max (0, (int)Math.Ceiling (factor * DistributionFunc (i))));
 				}
 			}
 			
