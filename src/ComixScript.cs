@@ -43,13 +43,13 @@ public class ComixScript : MonoBehaviour {
 
 	void SaveComix()
 	{
-		int savedInt = comixShown == true ? 1 : 0;
+		int savedInt = comixShown ? 1 : 0;
 		PlayerPrefs.SetInt ("ComisShown", savedInt);
 	}
 
 	void LoadComix()
 	{
-		comixShown = PlayerPrefs.GetInt ("ComisShown", 0) == 1 ? true : false;
+		comixShown = PlayerPrefs.GetInt ("ComisShown", 0) == 1;
 	}			
 
 
