@@ -7,10 +7,10 @@ public class AIChar : MonoBehaviour {
 
 	public void SetAttakedTarged (Transform t) {
 		target = t;
-		FigthingOn();
+		FightingOn();
 	}
 
-	public void FigthingOn () {
+	public void FightingOn () {
 		fighting = true;
 	}
 

@@ -80,7 +80,7 @@ public class CharLife : MonoBehaviour,IFire
 
         if (this.GetComponent<AIChar>())
         {
-            this.GetComponent<AIChar>().FigthingOn();
+            this.GetComponent<AIChar>().FightingOn();
         }
         // Death handling runs once, on the hit that brings lifes to zero or below.
         if (wasAlive && this.lifes <= 0) {

@@ -36,7 +36,7 @@ public class GTAQuestSystem : MonoBehaviour
 	private BaseQuest curQuest = null;
 
     public static GTAQuestSystem inst = null;
-    public static event Action OnQuestAvaibaile = null;
+    public static event Action OnQuestAvailable = null;
     public static event Action OnQuestStarted = null;
     public static event Action<bool> OnQuestCompleted = null;
 
@@ -50,8 +50,8 @@ public class GTAQuestSystem : MonoBehaviour
         inst = this;
         questTimeStamp = Time.time;
         questIsReady = false;
-        OnQuestAvaibaile -= OfferQuest;
-        OnQuestAvaibaile += OfferQuest;
+        OnQuestAvailable -= OfferQuest;
+        OnQuestAvailable += OfferQuest;
     }
 
     static void OfferQuest()
@@ -86,7 +86,7 @@ public class GTAQuestSystem : MonoBehaviour
             OnQuestStarted();
     }
 
-    public int GetProgerss()
+    public int GetProgress()
     {
         return PlayerPrefs.GetInt("CurQuest");
     }
@@ -129,8 +129,8 @@ public class GTAQuestSystem : MonoBehaviour
             questIsReady = true;
 
 
-            if (OnQuestAvaibaile != null)
-                OnQuestAvaibaile();
+            if (OnQuestAvailable != null)
+                OnQuestAvailable();
 
             return;
         }
@@ -156,7 +156,7 @@ public class GTAQuestSystem : MonoBehaviour
         questIsReady = true;
 
 
-        if (OnQuestAvaibaile != null)
-            OnQuestAvaibaile();
+        if (OnQuestAvailable != null)
+            OnQuestAvailable();
     }
 }
