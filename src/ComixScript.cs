@@ -9,7 +9,7 @@ public class ComixScript : MonoBehaviour {
 	public string[] comixTexts;
 	int currentComixID;
 
-	AudioSource aS;
+	AudioSource music;
 
 	bool comixShown;
 
@@ -17,8 +17,8 @@ public class ComixScript : MonoBehaviour {
 	void Start ()
 	{
 		// Music is stopped and time frozen while the panels are shown.
-		aS = GameObject.Find ("MMusic").GetComponent<AudioSource>();
-		aS.Stop();
+		music = GameObject.Find ("MMusic").GetComponent<AudioSource>();
+		music.Stop();
 		Time.timeScale = 0;
 		LoadComix();
 		// An already seen comic closes at once and restores time scale and music.
@@ -71,7 +71,7 @@ public class ComixScript : MonoBehaviour {
 		comixShown = true;
 		SaveComix();
 		Time.timeScale = 1;
-		aS.Play();
+		music.Play();
 		Destroy (this.gameObject);
 	}
 
