@@ -22,7 +22,7 @@ public class CarDetecting : MonoBehaviour {
                     {
                         // Assumes a CarEnterBtn exists in the scene; the first match shows the
                         // button and ends the scan.
-                        this.carBtn.transform.gameObject.SetActive(true);
+                        this.carBtn.gameObject.SetActive(true);
                         this.carBtn.SetTarget(item.transform.root);
                         return;
                     }
@@ -33,7 +33,7 @@ public class CarDetecting : MonoBehaviour {
         // No match hides the button.
         if (this.carBtn)
         {
-            this.carBtn.transform.gameObject.SetActive(false);
+            this.carBtn.gameObject.SetActive(false);
         }
         return;
     }
