@@ -121,7 +121,8 @@ public class Inventory : MonoBehaviour {
     }
 
 	/// <summary>
-	/// True when the selected character owns the weapon; ownership flags must equal exactly 1.
+	/// True when the selected character owns the weapon: its ownership flag equals 1, or for
+	/// molotovs, some are left.
 	/// </summary>
 	private bool Switcher(Weapon.WeaponID weaponID)
 	{
